@@ -1,0 +1,19 @@
+using UnityEngine;
+
+[AddComponentMenu("Rendering/SetRenderQueue")]
+public class SetRenderQueue : MonoBehaviour {
+
+	[SerializeField]
+	protected int[] m_queues = new int[]{3000};
+
+	protected void Awake()
+	{
+		// renderer.materials returns per-renderer instances. Queues pair with materials by index,
+		// and extras on either side are ignored.
+		Material[] materials = renderer.materials;
+		for(int i=0; i < materials.Length && i < m_queues.Length; i++)
+		{
+			materials[i].renderQueue = m_queues[i];
+		}
+	}
+}
