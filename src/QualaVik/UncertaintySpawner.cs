@@ -14,6 +14,12 @@ public class UncertaintySpawner : MonoBehaviour {
 	public Color drawColor;
 	public GameObject uncertainObject;
 
+	void Start() {
+		// Spawned things are children of the spawner, so they go with their block.
+		if (Check())
+			(Instantiate(uncertainObject, transform.position, Quaternion.identity) as GameObject).transform.parent = transform;
+	}
+
 	bool Check() {
 		// Passes with probability chance, so 1 or more always spawns.
 		if (Random.Range(0.0f, 1.0f) > chance)
