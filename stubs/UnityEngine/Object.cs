@@ -89,7 +89,15 @@ namespace UnityEngine
 		{
 			get { return _active && !prefabRoot && (_transform.parent == null || _transform.parent.gameObject.activeInHierarchy); }
 		}
-		public void SetActive(bool value) { _active = value; }
+		// As in Unity, a particle system plays again each time its object is activated.
+		public void SetActive(bool value)
+		{
+			if (value && !_active)
+				foreach (Component c in components)
+					if (c is ParticleSystem)
+						((ParticleSystem)c).Play();
+			_active = value;
+		}
 
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
