@@ -52,6 +52,7 @@ public class WorldTests : EngineTest
 		Cycle cycle = GameObject.Find("Cycle").GetComponent<Cycle>();
 		WorldBlock first = cycle.generation.topBlock;
 		Scenes.diver.transform.position = new Vector3(0f, -100f, 0f);
+		// One block goes and one comes each frame, so the cycle catches up within a few frames.
 		Frames(20);
 		float y = Scenes.diver.transform.position.y;
 		List<WorldBlock> blocks = cycle.generation.blocks;
@@ -180,6 +181,7 @@ public class WorldTests : EngineTest
 		GameObject diver = Scenes.Go("diver", null, 10f);
 		nautilus.LeavePatrol();
 		nautilus.EscapeFrom(diver.transform);
+		// It flees at 10 a second and checks its distance every 3 s, so it goes at the 6 s check.
 		Frames(300);
 		Assert.False(patrol);
 		Assert.True(nautilus);
@@ -328,6 +330,7 @@ public class WorldTests : EngineTest
 		Frames(1);
 		Assert.Equal(2, pool.activeCount);
 		Assert.Equal(3, pool.size);
+		// An effect lives 5 s and its killer checks every 3 s.
 		Frames(60 * 7);
 		Assert.Equal(0, pool.activeCount);
 		Player.Key(KeyCode.Keypad1);
