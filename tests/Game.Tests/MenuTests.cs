@@ -101,6 +101,14 @@ public class MenuTests : EngineTest
 		Loads(Scenes.Dives[0]);
 
 		Load(Scenes.Menu);
+		Press(MainMenuAction.Action.START_BITEY_SHARKJAYNE);
+		Assert.Equal(1, GameDataManager.instance.playerSelection);
+		Assert.Equal(Scenes.Loading, Application.loadedLevelName);
+		Loads(Scenes.Dives[1]);
+		Player.Scene("CreditsBiteyShark", () => Scenes.Go("Back").AddComponent<MainMenuAction>());
+		Load("CreditsBiteyShark");
+		Player.Key(KeyCode.Escape);
+		Loads(Scenes.Menu);
 		Player.Click(Scenes.startButton);
 		Loads(Scenes.Loading);
 		Assert.Equal(0, GameDataManager.instance.playerSelection);
