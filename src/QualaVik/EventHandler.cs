@@ -319,7 +319,6 @@ namespace QualaVik
                     if (_removing[i].transform == null)
                     {
                         _removing.RemoveAt(i);
-                        ++i;
                         continue;
                     }
                     _removing[i].transform.position += _removing[i].driftDirection * removeSpeed * Time.deltaTime;
@@ -687,6 +686,11 @@ namespace QualaVik
                     if (_currentPower != Power.NONE)
                         if (_currentPower != power)
                             Enable(_currentPower, false);
+                        else
+                        {
+                            _timeLapsed = 0;
+                            return;
+                        }
                     _currentPower = power;
                     switch (power)
                     {
@@ -1431,7 +1435,7 @@ namespace QualaVik
                 // so 1.5 s with the defaults.
                 HOTween.To(_dc.settings, settings.blowfish.easeIn, new TweenParms().Prop("LRMovementFactor", -1f).Ease(EaseType.EaseInQuad));
                 Destroy(other.gameObject);
-            }, (ref DiveyController _dc) => { HOTween.Kill(); HOTween.To(_dc.settings, settings.blowfish.easeIn, new TweenParms().Prop("LRMovementFactor", Settings._ON).Ease(EaseType.EaseInQuad)); },
+            }, (ref DiveyController _dc) => { HOTween.Kill(); HOTween.To(_dc.settings, settings.blowfish.easeOut, new TweenParms().Prop("LRMovementFactor", Settings._ON).Ease(EaseType.EaseInQuad)); },
             (ref DiveyController _dc) => { HOTween.Kill(); _dc.settings.LRMovementFactor = Settings._ON; }), settings.blowfish.inverseSteeringDuration + settings.blowfish.easeIn + settings.blowfish.easeOut);
         }
         private void _dcStickyJellyfishProcess(ref DiveyController dc, Collider2D other)

@@ -165,6 +165,7 @@ public class DiveTests : EngineTest
 		Assert.Equal(from.x + 10f, Scenes.diver.transform.position.x, 0);
 		Assert.Equal(events.settings.squid.thrustSpeed, dc.settings.moveDirection.x, 3);
 
+		events.settings.blowfish.easeOut = 1f;
 		Player.Axis("Horizontal", 1f);
 		GameObject blowfish = Touching("Blowfish");
 		Frames(32);
@@ -173,7 +174,10 @@ public class DiveTests : EngineTest
 		float x = Scenes.diver.transform.position.x;
 		Frames(1);
 		Assert.True(Scenes.diver.transform.position.x < x);
-		Frames(92);
+		// 2 s of reversed steering, then half of the 1 s ease back
+		Frames(117);
+		Assert.Equal(-0.5f, dc.settings.LRMovementFactor, 1);
+		Frames(35);
 		Assert.Equal(1f, dc.settings.LRMovementFactor, 3);
 	}
 
@@ -209,10 +213,15 @@ public class DiveTests : EngineTest
 		Assert.Null(crab.transform.parent);
 		Assert.False(UI.instance.stickyCrab.gameObject.activeSelf);
 		Assert.False(Activated(jelly));
+		jelly.GetComponent<EnemyActivateAnim>().SendMessage("Kill");
+		Frames(1);
+		Vector3 at = crab.transform.position;
+		Frames(1);
+		Assert.False(jelly);
+		Assert.NotEqual(at, crab.transform.position);
 		Frames(75);
-		Assert.True(Activated(jelly));
 		Assert.True(Activated(crab));
-		Assert.True(Vector3.Distance(jelly.transform.position, Scenes.diver.transform.position) > 2f);
+		Assert.True(Vector3.Distance(crab.transform.position, Scenes.diver.transform.position) > 2f);
 	}
 
 	[Fact]
@@ -375,9 +384,11 @@ public class DiveTests : EngineTest
 		powerup.mermaidPower.duration = 1f;
 		powerup.ichtyPower.duration = 1f;
 		Touching("Powerup-Mermaid");
-		Frames(1);
+		Frames(30);
+		Touching("Powerup-Mermaid");
+		Frames(45);
 		Assert.Equal(0f, dc.settings.airBurnRate);
-		Frames(62);
+		Frames(20);
 		Assert.Equal(0.5f, dc.settings.airBurnRate);
 		Assert.False(powerup.mermaidPower.mermaid.gameObject.activeSelf);
 		Assert.False(powerup.mermaidPower.displayMermaidUI.activeSelf);
