@@ -430,7 +430,7 @@ public class MenuTests : EngineTest
 	}
 
 	[Fact]
-	public void J27_TouchTestsMoveBarsAndCameras()
+	public void TouchTestScenesMoveBarsAndCameras()
 	{
 		TouchDeltaTest bars = Make<TouchDeltaTest>("Bars");
 		bars.dragObjectX = Make<MeshRenderer>("DragX").transform;
@@ -464,7 +464,7 @@ public class MenuTests : EngineTest
 	}
 
 	[Fact]
-	public void J27_ClickAndTriggerTestsChangeTheirObjects()
+	public void ClickAndTriggerTestScenesChangeTheirObjects()
 	{
 		MeshRenderer tinted = Make<OnMouseTest>("Tinted").gameObject.AddComponent<MeshRenderer>();
 		PlayerPrefsX.Int["subjectNumber"] = 4;

@@ -255,7 +255,7 @@ public class WorldTests : EngineTest
 	}
 
 	[Fact]
-	public void J15_SceneryTimersFlipFadeTalkShineAndDestroy()
+	public void SceneryTimersFlipFadeTalkShineAndDestroy()
 	{
 		Random.seed = 3;
 		A_Block_Move block = Circle("block", Vector3.zero, 0.5f, false).AddComponent<A_Block_Move>();
