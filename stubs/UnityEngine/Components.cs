@@ -12,7 +12,7 @@ namespace UnityEngine
 		public Vector2 mainTextureOffset;
 
 		public Material() { }
-		public Material(Material source)
+		internal Material(Material source)
 		{
 			color = source.color;
 			renderQueue = source.renderQueue;
@@ -153,7 +153,7 @@ namespace UnityEngine
 		[NonSerialized]
 		float _startTime = float.NegativeInfinity;
 
-		public float duration { get { return 5f; } }
+		internal float duration { get { return 5f; } }
 
 		internal override void EngineAwake() { Play(); }
 		public void Play() { _startTime = Player.time; }
