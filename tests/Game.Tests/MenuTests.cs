@@ -145,6 +145,16 @@ public class MenuTests : EngineTest
 		Assert.False(GameObject.Find("DiveyCageFrontArmoured").renderer.enabled);
 	}
 
+	static void ClickEachButton(Shop shop, bool staysShown)
+	{
+		foreach (ShopAction button in new[] { shop.btn_shellMagnet, shop.btn_diveLight, shop.btn_divingBoot })
+		{
+			Player.Click(button.gameObject);
+			Frames(1);
+			Assert.Equal(staysShown, button.gameObject.activeSelf);
+		}
+	}
+
 	[Fact]
 	public void J18_ShopBuysEachItemWithBankedShells()
 	{
@@ -153,12 +163,7 @@ public class MenuTests : EngineTest
 		Frames(1);
 		Assert.Equal("600", shop.txt_shellInBank.text);
 		Assert.False(shop.purchased_SM.activeSelf);
-		foreach (ShopAction button in new[] { shop.btn_shellMagnet, shop.btn_diveLight, shop.btn_divingBoot })
-		{
-			Player.Click(button.gameObject);
-			Frames(1);
-			Assert.False(button.gameObject.activeSelf);
-		}
+		ClickEachButton(shop, false);
 		Assert.Equal(0, GameDataManager.instance.ShellInBank);
 		Assert.Equal("0", shop.txt_shellInBank.text);
 		Assert.True(shop.purchased_SM.activeSelf && shop.purchased_DL.activeSelf && shop.purchased_DB.activeSelf);
@@ -170,12 +175,7 @@ public class MenuTests : EngineTest
 	{
 		GameDataManager.instance.ShellInBank = 199;
 		Shop shop = BuildShop(200);
-		foreach (ShopAction button in new[] { shop.btn_shellMagnet, shop.btn_diveLight, shop.btn_divingBoot })
-		{
-			Player.Click(button.gameObject);
-			Frames(1);
-			Assert.True(button.gameObject.activeSelf);
-		}
+		ClickEachButton(shop, true);
 		Assert.Equal(199, GameDataManager.instance.ShellInBank);
 		Assert.Equal("199", shop.txt_shellInBank.text);
 		Assert.False(shop.purchased_SM.activeSelf || shop.purchased_DL.activeSelf || shop.purchased_DB.activeSelf);
