@@ -40,7 +40,7 @@ static class Program
 	{
 		UI ui = UI.instance;
 		EventHandler events = Scenes.diver.GetComponent<EventHandler>();
-		Player.Axis("Horizontal", frame / 90 % 3 - 1);
+		Player.Axis("Horizontal", (frame + 30) / 60 % 2 == 0 ? 1f : -1f);
 		if (!braked && ui.timeText.text.StartsWith("0:05"))
 		{
 			Player.Key(KeyCode.Space);

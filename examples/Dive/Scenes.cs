@@ -283,7 +283,9 @@ public static class Scenes
 		GameObject block = Block("EnemyBlock");
 		GameObject crab = Pickup(block, "Crab", 3.5f, -6f);
 		crab.AddComponent<EnemyActivateAnim>();
-		Pickup(block, "Shell Net", 0f, -12f);
+		GameObject net = Go("Shell Net", block.transform, 0f, -12f);
+		net.tag = "Shell Net";
+		Trigger<PolygonCollider2D>(net).points = new[] { new Vector2(-5f, -0.5f), new Vector2(5f, -0.5f), new Vector2(5f, 0.5f), new Vector2(-5f, 0.5f) };
 		UncertaintySpawner spawner = Add<UncertaintySpawner>("Spawner", block.transform, -1f, -17f);
 		spawner.uncertainObject = Pickup(Prefab("SpawnedShell"), "Shell", ShellLayer);
 		return block;

@@ -23,16 +23,39 @@ public class EngineTests : EngineTest
 	}
 
 	[Fact]
-	public void J2_DiverTriggerCollectsShell()
+	public void J2_PickupsAreCollectedAndTheMagnetPullsShells()
 	{
 		EventHandler events = Dive();
-		GameObject shell = new GameObject("shell");
-		shell.tag = "Shell";
-		shell.AddComponent<CircleCollider2D>().isTrigger = true;
-		shell.transform.position = Scenes.diver.transform.position;
+		DiveyController dc = events.diveyController;
+		Vector3 at = Scenes.diver.transform.position;
+		GameObject shell = Pickup("Shell", at);
+		GameObject bubble = Pickup("AirBubble", at);
+		bubble.AddComponent<Bubble>().air = 1.5f;
+		float air = dc.settings.air;
 		Frames(1);
 		Assert.False(shell);
-		Assert.Equal(1, events.diveyController.data.shellCount);
+		Assert.False(bubble);
+		Assert.Equal(1, dc.data.shellCount);
 		Assert.Equal("1", UI.instance.shellText.text);
+		Assert.Equal(air + 1.5f - dc.settings.airBurnRate * Dt, dc.settings.air, 4);
+		dc.settings.moveDirection = new Vector2(0f, -10f);
+		Pickup("AirTank", Scenes.diver.transform.position);
+		Frames(1);
+		Assert.Equal(dc.settings.airMax - dc.settings.airBurnRate * Dt, dc.settings.air, 4);
+		Assert.True(dc.settings.moveDirection.y > -4f);
+		GameObject far = Pickup("Shell", Scenes.diver.transform.position + new Vector3(1.5f, 0f, 0f));
+		far.layer = Scenes.ShellLayer;
+		Frames(30);
+		Assert.False(far);
+		Assert.Equal(2, dc.data.shellCount);
+	}
+
+	static GameObject Pickup(string tag, Vector3 position)
+	{
+		GameObject go = new GameObject(tag);
+		go.tag = tag;
+		go.AddComponent<CircleCollider2D>().isTrigger = true;
+		go.transform.position = position;
+		return go;
 	}
 }
