@@ -9,6 +9,7 @@ public class A_Block_Move : MonoBehaviour {
 	public bool getCount;
 	public bool shakePhone;
 	private Vector3 originalPos;
+	private bool fading;
 	// Use this for initialization
 	void Start () {
 		// ChangeRotation re-schedules itself, so each rotationTime seconds the spin direction
@@ -55,7 +56,8 @@ public class A_Block_Move : MonoBehaviour {
 		if(shakePhone){
 		}
 		// Roughly 2.8 s after a hit the block starts fading, and at 5 s it is destroyed.
-		if(timeCountDown >= 2.8f){
+		if(timeCountDown >= 2.8f && !fading){
+			fading = true;
 			StartCoroutine(FadeTo(0.0f, 1f));
 			shakePhone = false;
 		}

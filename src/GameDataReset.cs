@@ -22,7 +22,7 @@ public class GameDataReset : MonoBehaviour {
 		PlayerPrefsX.Bool["boughtDiveLight"] = false;
 		PlayerPrefsX.Bool["boughtDivingBoots"] = false;
 		PlayerPrefsX.Bool["boughtShellMagnet"] = false;
-		PlayerPrefsX.Bool["sharkCage"] = false;
+		QualaVik.GameDataManager.instance.sharkCage = 2;
 
 		// SendMessage runs Start again so the display reads the values just reset.
 		sd.SendMessage("Start");

@@ -22,8 +22,10 @@ public class PolyMeshDivey : MonoBehaviour {
 		for (int i = 0; i < keyPoints.Count; ++i) {
 			if (isCurve[i] && i + 1 < keyPoints.Count) {
 				Vector3 control = Bezier.Control(keyPoints[i], keyPoints[i + 1], curvePoints[i]);
-				for (float t = 0; t < 1; t += curveDetail) {
-					points.Add(Bezier.Curve(keyPoints[i], control, keyPoints[i + 1], t));
+				// t stops a thousandth of a step short of 1, so float error never samples
+				// the end point, which is the next key point.
+				for (int s = 0; s * curveDetail < 1 - curveDetail / 1000; ++s) {
+					points.Add(Bezier.Curve(keyPoints[i], control, keyPoints[i + 1], s * curveDetail));
 				}
 			} else {
 				points.Add(keyPoints[i]);
@@ -44,8 +46,17 @@ public class PolyMeshDivey : MonoBehaviour {
 			uv[i] = points[i];
 		}
 
+		// Cycle turns each wall piece 180 degrees about Y, so, as in PathMesh, each
+		// triangle's winding is reversed to face the camera after that turn.
+		int[] triangles = Triangulate.Points(points);
+		for (int n = 0; n < triangles.Length; n += 3) {
+			int t = triangles[n];
+			triangles[n] = triangles[n + 1];
+			triangles[n + 1] = t;
+		}
+
 		temp.vertices = points.ToArray();
-		temp.triangles = Triangulate.Points(points);
+		temp.triangles = triangles;
 		temp.uv = uv;
 		temp.name = "WallMesh";
 		temp.RecalculateNormals();

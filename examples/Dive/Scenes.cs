@@ -1,6 +1,7 @@
 // The host's part of the scenes: builds in code what each scene of the game would hold, with blank
 // placeholders for art and sound. No game logic: the game's scripts do all of it.
 using System.Collections.Generic;
+using System.Reflection;
 using QualaVik;
 using UnityEngine;
 
@@ -11,7 +12,7 @@ public static class Scenes
 	public const string Loading = "DJPO_LoadingScreen";
 	public const string LoadingBack = "DJPO_LoadingBackToMainMenu";
 	public static readonly string[] Dives = { "DJPO_DiveBiteySharkJones", "DJPO_DiveBiteySharkJayne" };
-	public const int ShellLayer = 8, IgnoreAllLayer = 9;
+	public const int ShellLayer = 8, IgnoreAllLayer = 9, EnemyLayer = 10;
 
 	// What the last built scene holds that a player would press or look at.
 	public static GameObject startButton, adButton, diver, endGameButton;
@@ -22,9 +23,14 @@ public static class Scenes
 	{
 		Player.Layer(ShellLayer, "Shell");
 		Player.Layer(IgnoreAllLayer, "IgnoreAll");
+		Player.Layer(EnemyLayer, "Enemy");
 		Player.Scene(Splash, () => Go("Splash").AddComponent<TorvavanLoadScreen>());
 		Player.Scene(Menu, BuildMenu);
-		Player.Scene(Loading, () => Go("Loading").AddComponent<LoadThisLevel>().sceneName = Dives);
+		Player.Scene(Loading, () =>
+		{
+			CameraWithSound("SFX_Button");
+			Go("Loading").AddComponent<LoadThisLevel>().sceneName = Dives;
+		});
 		foreach (string dive in Dives)
 			Player.Scene(dive, BuildDive);
 		Player.Scene(LoadingBack, () => Go("LoadingBack").AddComponent<CountDownLoadScene>().loadThis = Menu);
@@ -61,10 +67,31 @@ public static class Scenes
 
 	static ParticleSystem Effect(string name) { return Prefab(name).AddComponent<ParticleSystem>(); }
 
-	static void BuildMenu()
+	// The scene's camera, and the SoundManagerInit that attaches to it with one blank clip a name.
+	static GameObject CameraWithSound(params string[] clips)
 	{
 		GameObject cam = Go("Main Camera");
 		cam.tag = "MainCamera";
+		cam.AddComponent<Camera>();
+		SoundManagerInit sound = Add<SoundManagerInit>("Sound");
+		sound.audioSourceSFX = sound.gameObject.AddComponent<AudioSource>();
+		List<SoundManagerInit.Sound> sounds = new List<SoundManagerInit.Sound>();
+		foreach (string clip in clips)
+			sounds.Add(new SoundManagerInit.Sound { name = clip, clip = new AudioClip { name = clip } });
+		sound.SFXAudio = sounds.ToArray();
+		return cam;
+	}
+
+	// The powerup's trigger, and its destroy layer: the enemies'.
+	static LayerMask Destroys(Component powerup)
+	{
+		Trigger<CircleCollider2D>(powerup.gameObject, 1.5f);
+		return 1 << EnemyLayer;
+	}
+
+	static void BuildMenu()
+	{
+		GameObject cam = CameraWithSound("SFX_Button", "SFX_Transition", "SFX_Splash");
 		menuCamera = cam.AddComponent<MainMenuCameraLocked>();
 		menuCamera.frame = new[] { new MainMenuCameraLocked.Frame(), new MainMenuCameraLocked.Frame { worldPosition = new Vector2(15f, 0f) } };
 		menuCamera.topFrame.worldPosition = new Vector2(0f, 10f);
@@ -89,20 +116,13 @@ public static class Scenes
 
 	static void BuildDive()
 	{
-		GameObject cam = Go("Main Camera");
-		cam.tag = "MainCamera";
-		cam.AddComponent<Camera>();
+		GameObject cam = CameraWithSound("SFX_Button", "SFX_Splash", "SFX_Shell", "SFX_Bubble", "SFX_Hurt", "SFX_Crab", "SFX_Drown", "SFX_DrownJayne", "SFX_ShellNet", "SFX_Shock",
+			"SFX_MineExplode", "SFX_MineExplodeMega", "Jelly", "SFX_Swipe", "AirLarge", "ShellNet");
 		CameraFollow follow = cam.AddComponent<CameraFollow>();
 		follow.cameraOffset = new Vector3(0f, -2f, -10f);
-
-		SoundManagerInit sound = Add<SoundManagerInit>("Sound");
-		sound.audioSourceSFX = sound.gameObject.AddComponent<AudioSource>();
+		SoundManagerInit sound = GameObject.Find("Sound").GetComponent<SoundManagerInit>();
 		sound.BGM_airIndicator = Go("AirIndicator", sound.transform).AddComponent<AudioSource>();
 		sound.BGM_airIndicator.clip = new AudioClip { name = "BGM_AirIndicator" };
-		List<SoundManagerInit.Sound> sounds = new List<SoundManagerInit.Sound>();
-		foreach (string clip in new[] { "SFX_Button", "SFX_Splash", "SFX_Shell", "SFX_Bubble", "SFX_Hurt", "SFX_Crab", "SFX_Drown", "SFX_ShellNet", "SFX_Shock", "AirLarge", "ShellNet" })
-			sounds.Add(new SoundManagerInit.Sound { name = clip, clip = new AudioClip { name = clip } });
-		sound.SFXAudio = sounds.ToArray();
 
 		UI ui = BuildUI();
 
@@ -122,15 +142,23 @@ public static class Scenes
 		events.settings.FX_Death = events.settings.FX_DeathUrchin = Effect("FX_Death");
 		events.settings.shellNet.FX_Sparkle = Effect("FX_Sparkle");
 		events.settings.mine.FX_MineExplode = Effect("FX_MineExplode");
+		events.settings.mine2.FX_MineExplodeMega = Effect("FX_MineExplodeMega");
+		events.settings.nautilus.setLayerAfterCollide = "IgnoreAll";
 		events.stickies.stickiesDuration = 5f;
 		events.stickies.stickPosition = new[] { Go("Stick0", diver.transform, -0.5f).transform, Go("Stick1", diver.transform, 0.5f).transform, Go("Stick2", diver.transform, 0f, 0.5f).transform };
-		events.expelShell.shell = Prefab("ExpelledShell", "Shell").transform;
+		events.expelShell.shell = Prefab("ExpelledShell", "Shell-Nautilus").transform;
+		Trigger<CircleCollider2D>(events.expelShell.shell.gameObject, 0.2f);
 		events.expelShell.layerDuringExpel = "IgnoreAll";
 		events.expelShell.layerAfterExpel = "Shell";
-		events.powerup.mermaidPower.mermaid = Add<Mermaid>("Mermaid", diver.transform);
+		Mermaid mermaid = events.powerup.mermaidPower.mermaid = Add<Mermaid>("Mermaid", diver.transform);
+		mermaid.convertLayer = 1 << EnemyLayer;
+		foreach (FieldInfo formation in typeof(Mermaid.ShellFormation).GetFields())
+			formation.SetValue(mermaid.shellFormation, Pickup(Prefab(formation.Name + "Shells"), "Shell", ShellLayer).transform);
 		events.powerup.mermaidPower.displayMermaidUI = Go("MermaidUI", ui.transform);
-		events.powerup.divingBellPower.divingBell = Add<DivingBell>("DivingBell", diver.transform);
-		events.powerup.depthChargePower.depthCharge = Add<DepthCharge>("DepthCharge", diver.transform);
+		DivingBell bell = events.powerup.divingBellPower.divingBell = Add<DivingBell>("DivingBell", diver.transform);
+		bell.destroyLayer = Destroys(bell);
+		DepthCharge charge = events.powerup.depthChargePower.depthCharge = Add<DepthCharge>("DepthCharge", diver.transform);
+		charge.destroyLayer = Destroys(charge);
 		events.powerup.dolphinPower.dolphin = Dolphin("Dolphin");
 		events.powerup.ichtyPower.dolphin = Dolphin("Ichty");
 
@@ -154,8 +182,9 @@ public static class Scenes
 
 		GameObject cage = Go("SharkCage", diver.transform);
 		cage.tag = "SharkCage";
+		// The scene starts with only the armoured parts shown.
 		foreach (string part in new[] { "DiveyCageFrontGood", "DiveyCageBackGood", "DiveyCageFrontBroken", "DiveyCageBackBroken", "DiveyCageFrontArmoured", "DiveyCageBackArmoured" })
-			Go(part, cage.transform).AddComponent<SpriteRenderer>();
+			Go(part, cage.transform).AddComponent<SpriteRenderer>().enabled = part.EndsWith("Armoured");
 
 		CountdownStartGame countdown = Add<CountdownStartGame>("Countdown", ui.transform);
 		countdown.display = Go("CountdownText", ui.transform).AddComponent<TextMesh>();
@@ -177,6 +206,7 @@ public static class Scenes
 	static Dolphin Dolphin(string name)
 	{
 		Dolphin dolphin = Add<Dolphin>(name, diver.transform);
+		dolphin.destroyLayer = Destroys(dolphin);
 		dolphin.left = Go("Left", dolphin.transform);
 		dolphin.right = Go("Right", dolphin.transform);
 		dolphin.center = Go("Center", dolphin.transform);
@@ -281,7 +311,7 @@ public static class Scenes
 	static GameObject EnemyBlock()
 	{
 		GameObject block = Block("EnemyBlock");
-		GameObject crab = Pickup(block, "Crab", 3.5f, -6f);
+		GameObject crab = Pickup(block, "Crab", 3.5f, -6f, EnemyLayer);
 		crab.AddComponent<EnemyActivateAnim>();
 		GameObject net = Go("Shell Net", block.transform, 0f, -12f);
 		net.tag = "Shell Net";

@@ -251,7 +251,7 @@ namespace QualaVik
         /// </summary>
         public void AirBrake()
         {
-            if (settings.air > 1f && airBrakeCoolDown <= 0f)
+            if (!Mathf.Approximately(settings.UDMovementFactor, 0f) && settings.air > 1f && airBrakeCoolDown <= 0f)
             {
                 settings.moveDirection.y = 2f;
                 settings.air -= 0.000001f;

@@ -546,9 +546,8 @@ namespace QualaVik
                 {
                     // Each shell starts at the diver and moves outward along an evenly spaced
                     // angle: with count 4, the angles are 0, 90, 180 and 270 degrees (i / count of
-                    // a full turn). The direction is normalized and then scaled by expelSpeed.
-                    // Process scales it by expelSpeed again each frame.
-                    r.Add(new Removing(Instantiate(shell, from.position, Quaternion.identity) as Transform, expelTime, new Vector3(Mathf.Cos(6.2831855f * i / count), Mathf.Sin(6.2831855f * i / count)).normalized * expelSpeed, 0));
+                    // a full turn). The direction is normalized; Process applies expelSpeed.
+                    r.Add(new Removing(Instantiate(shell, from.position, Quaternion.identity) as Transform, expelTime, new Vector3(Mathf.Cos(6.2831855f * i / count), Mathf.Sin(6.2831855f * i / count)).normalized, 0));
                     r[i].transform.gameObject.layer = LayerMask.NameToLayer(layerDuringExpel);
                 }
                 _remove.Add(r);

@@ -157,12 +157,12 @@ namespace QualaVik
 		}
 
 		/// <summary>
-		/// Arms Update to send count shells one at a time, transferDelay seconds apart.
+		/// Adds count shells to those Update sends one at a time, transferDelay seconds apart.
 		/// </summary>
 		public void UnloadShell(int count)
 		{
 			animation.Play("ANIM_Bank_Show");
-			this.count = count;
+			this.count += count;
 		}
 
 		void Update()

@@ -92,10 +92,11 @@ namespace UnityEngine
 			Labels.Clear();
 			GUI.controlId = 0;
 			foreach (MonoBehaviour b in Running())
-			{
-				GUILayout.y = 0f;
-				Call(b, "OnGUI", null);
-			}
+				if (Runs(b))
+				{
+					GUILayout.y = 0f;
+					Call(b, "OnGUI", null);
+				}
 			foreach (KeyValuePair<Object, float> d in destroyQueue.ToArray())
 				if (d.Value <= time)
 				{
@@ -137,8 +138,15 @@ namespace UnityEngine
 		static void Send(string message)
 		{
 			foreach (MonoBehaviour b in Running())
-				if (b)
+				if (Runs(b))
 					Call(b, message, null);
+		}
+
+		// Checked when a behaviour's turn comes, so one disabled, deactivated or destroyed earlier
+		// in the same pass is skipped, as in Unity.
+		static bool Runs(MonoBehaviour b)
+		{
+			return b && b.enabled && b.gameObject.activeInHierarchy;
 		}
 
 		// Awake and OnEnable of what is new on active objects, then Start of what is enabled.

@@ -66,6 +66,10 @@ public class DiveTests : EngineTest
 			Frames(1);
 		Assert.True(events.IsDead);
 		Assert.False(dc.enabled);
+		Vector3 died = Scenes.diver.transform.position;
+		Frames(30);
+		Assert.Equal(died, Scenes.diver.transform.position);
+		Assert.Equal(PlayerPrefsX.Float["GameDuration"], dc.data.timeLapsed);
 		Assert.True(dc.GetComponent<Animator>().GetBool("DeathSuit"));
 		Assert.Equal(dc.data.depth, GameDataManager.instance.MaximumDepthAchieved);
 		Assert.Equal(dc.data.depth, PlayerPrefsX.Float["LastGameDepth"]);
@@ -100,13 +104,13 @@ public class DiveTests : EngineTest
 		Frames(1);
 		Assert.Equal(x + shark.escapeSpeed * Dt, shark.transform.position.x, 4);
 
-		events.settings.nautilus.setLayerAfterCollide = "IgnoreAll";
-		events.expelShell.expelSpeed = 3f;
 		dc.data.shellCount = 4;
 		GameObject spawner = new GameObject("Spawner");
 		Nautilus nautilus = Patrolling<Nautilus>(Touching("Nautilus", 0f, -0.8f));
 		nautilus.transform.parent = spawner.transform;
+		nautilus.escapeSpeed = 2f;
 		GameObject patrol = nautilus.backAndForth.gameObject;
+		patrol.transform.position = nautilus.transform.position;
 		Frames(1);
 		Assert.Equal(events.settings.nautilus.SetTerminalUp, dc.settings.moveDirection.y);
 		Assert.Equal(0f, dc.settings.LRMovementFactor);
@@ -119,12 +123,22 @@ public class DiveTests : EngineTest
 		Assert.Equal(nautilus.transform, shell.GetComponent<MoveToward>().target);
 		Assert.Equal(Scenes.ShellLayer, shell.layer);
 		Assert.Equal(1f, dc.settings.LRMovementFactor);
+		// Both shells fly back to the nautilus, which eats them.
+		Frames(200);
+		Assert.True(nautilus);
+		Assert.Null(GameObject.Find("ExpelledShell(Clone)"));
 
+		// Death as the second character.
+		GameDataManager.instance.playerSelection = 1;
 		Touching("Urchin");
+		GameObject mine = Touching("Mega Mine");
 		Frames(1);
 		Assert.True(events.IsDead);
 		Assert.Equal(0f, dc.settings.air);
 		Assert.NotNull(GameObject.Find("FX_Death(Clone)"));
+		Assert.False(mine);
+		Assert.NotNull(GameObject.Find("FX_MineExplodeMega(Clone)"));
+		Assert.Equal("SFX_DrownJayne", SFX.instance.soundSource.clip.name);
 	}
 
 	[Fact]
@@ -230,17 +244,15 @@ public class DiveTests : EngineTest
 		EventHandler events = Dive();
 		DiveyController dc = events.diveyController;
 		EventHandler.Powerup powerup = events.powerup;
-		powerup.mermaidPower.mermaid.shellFormation.crab = Player.Prefab(new GameObject("CrabShell")).transform;
-		powerup.mermaidPower.mermaid.convertLayer = 1 << 10;
 		GameObject crab = Touching("Crab", 1.5f);
-		crab.layer = 10;
+		crab.layer = Scenes.EnemyLayer;
 		crab.GetComponent<CircleCollider2D>().radius = 0.1f;
 		Touching("Powerup-Mermaid");
 		Frames(2);
 		Assert.Equal(0f, dc.settings.airBurnRate);
 		Assert.True(powerup.mermaidPower.displayMermaidUI.activeSelf);
 		Assert.False(crab);
-		Assert.NotNull(GameObject.Find("CrabShell(Clone)"));
+		Assert.NotNull(GameObject.Find("crabShells(Clone)"));
 		Assert.Equal(0f, dc.settings.UDMovementFactor);
 		Frames(8);
 		Assert.Equal(1f, dc.settings.UDMovementFactor);
@@ -256,11 +268,8 @@ public class DiveTests : EngineTest
 		Assert.True(powerup.dolphinPower.dolphin.left.activeSelf);
 		Assert.False(powerup.dolphinPower.dolphin.center.activeSelf);
 
-		DepthCharge charge = powerup.depthChargePower.depthCharge;
-		charge.destroyLayer = 1 << Scenes.IgnoreAllLayer;
-		charge.gameObject.AddComponent<CircleCollider2D>().radius = 3f;
-		GameObject rock = Touching("Rock", 1.5f, -1f);
-		rock.layer = Scenes.IgnoreAllLayer;
+		GameObject rock = Touching("Rock", 1f, -1f);
+		rock.layer = Scenes.EnemyLayer;
 		rock.GetComponent<CircleCollider2D>().radius = 0.1f;
 		Touching("Powerup-DepthCharge");
 		Frames(2);
@@ -373,6 +382,14 @@ public class DiveTests : EngineTest
 		dc.settings.air = 1f;
 		Click(InGameMenuAction.Action.AIR_BRAKE);
 		Assert.Equal(System.Math.Max(dc.settings.terminalVelocityDown, y + dc.settings.diveSpeed * Dt), dc.settings.moveDirection.y, 4);
+
+		// In a diving bell up-down movement is off, and the button, as the key, does nothing.
+		dc.settings.air = 5f;
+		Touching("Powerup-DivingBell");
+		Frames(1);
+		y = dc.settings.moveDirection.y;
+		Click(InGameMenuAction.Action.AIR_BRAKE);
+		Assert.Equal(y, dc.settings.moveDirection.y);
 	}
 
 	[Fact]

@@ -98,9 +98,12 @@ public class MenuTests : EngineTest
 		while (Application.loadedLevelName == Scenes.Menu && divey.transform.position.y > -1f)
 			Frames(1);
 		Assert.Equal(Scenes.Loading, Application.loadedLevelName);
+		// Each scene's sounds play through its own source, not one a former scene destroyed.
+		Assert.True(SFX.instance.soundSource);
 		Loads(Scenes.Dives[0]);
 
 		Load(Scenes.Menu);
+		Assert.True(SFX.instance.soundSource);
 		Press(MainMenuAction.Action.START_BITEY_SHARKJAYNE);
 		Assert.Equal(1, GameDataManager.instance.playerSelection);
 		Assert.Equal(Scenes.Loading, Application.loadedLevelName);
@@ -143,6 +146,14 @@ public class MenuTests : EngineTest
 		Assert.False(GameObject.Find("DiveyCageFrontGood").renderer.enabled);
 		Assert.True(GameObject.Find("DiveyCageFrontBroken").renderer.enabled);
 		Assert.False(GameObject.Find("DiveyCageFrontArmoured").renderer.enabled);
+
+		// Cage 5 keeps the scene's cage: the armoured one alone.
+		GameDataManager.instance.sharkCage = 5;
+		Load(Scenes.Dives[0]);
+		Frames(1);
+		Assert.Equal("5", UI.instance.lifeText.text);
+		Assert.False(GameObject.Find("DiveyCageFrontGood").renderer.enabled || GameObject.Find("DiveyCageFrontBroken").renderer.enabled);
+		Assert.True(GameObject.Find("DiveyCageFrontArmoured").renderer.enabled);
 	}
 
 	static void ClickEachButton(Shop shop, bool staysShown)
@@ -191,6 +202,7 @@ public class MenuTests : EngineTest
 		PlayerPrefsX.Float["LastGameDepth"] = 40f;
 		PlayerPrefsX.Float["GameDuration"] = 12.5f;
 		PlayerPrefsX.Bool["boughtDiveLight"] = true;
+		GameDataManager.instance.sharkCage = 5;
 		StatDisplay stats = Make<StatDisplay>("Stats");
 		stats.txt_depth = Make<TextMesh>("Depth");
 		stats.txt_max = Make<TextMesh>("Max");
@@ -221,6 +233,10 @@ public class MenuTests : EngineTest
 		Assert.False(reset.shop.purchased_DL.activeSelf);
 		Assert.Equal("Depth (M): 0.00", score.depthText.text);
 		Assert.Equal("GameTime (S): 0.00", score.durationText.text);
+		// The next dive starts from the starting cage value, 2 lives.
+		Load(Scenes.Dives[0]);
+		Frames(1);
+		Assert.Equal(2, Scenes.diver.GetComponent<DiveyController>().settings.life);
 	}
 
 	[Fact]

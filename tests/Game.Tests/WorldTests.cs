@@ -40,9 +40,12 @@ public class WorldTests : EngineTest
 		Frames(1);
 		Assert.False(net);
 		Assert.Equal(0, events.diveyController.data.shellCount);
-		Frames(59);
-		Assert.Equal(banked + 3, GameDataManager.instance.ShellInBank);
-		Assert.Equal((banked + 3).ToString(), UI.instance.shellInBankText.text);
+		// A second net while the first net's shells still wait to fly.
+		events.diveyController.data.shellCount = 2;
+		Circle("net", Scenes.diver.transform.position).tag = "Shell Net";
+		Frames(60);
+		Assert.Equal(banked + 5, GameDataManager.instance.ShellInBank);
+		Assert.Equal((banked + 5).ToString(), UI.instance.shellInBankText.text);
 	}
 
 	[Fact]
@@ -50,6 +53,8 @@ public class WorldTests : EngineTest
 	{
 		Dive(10);
 		Cycle cycle = GameObject.Find("Cycle").GetComponent<Cycle>();
+		// A curve step of 1 - 0.8, whose float sum falls just short of 1.
+		cycle.terrain.wallLeft.curveDetail = 0.8f;
 		WorldBlock first = cycle.generation.topBlock;
 		Scenes.diver.transform.position = new Vector3(0f, -100f, 0f);
 		// One block goes and one comes each frame, so the cycle catches up within a few frames.
@@ -72,10 +77,20 @@ public class WorldTests : EngineTest
 			int index = (terrain.trackerLeft.nextIndex - i + 4) % 4;
 			PolyMeshDivey piece = terrain._polyMeshLeft[index];
 			Assert.Equal(terrain.trackerLeft.nextY + 20f * i, piece.keyPoints[0].y);
-			Assert.Equal(21, piece.GetComponent<MeshFilter>().mesh.triangles.Length);
+			// Three curves of five samples and three straight key points; every point but two
+			// makes a triangle, each facing the camera (-z) after Cycle's turn about Y.
+			Mesh mesh = piece.GetComponent<MeshFilter>().mesh;
+			Assert.Equal(18, mesh.vertices.Length);
+			Assert.Equal(16 * 3, mesh.triangles.Length);
+			Vector3[] world = mesh.vertices.Select(p => piece.transform.rotation * p).ToArray();
+			for (int t = 0; t < mesh.triangles.Length; t += 3)
+			{
+				Vector3 a = world[mesh.triangles[t]], b = world[mesh.triangles[t + 1]], c = world[mesh.triangles[t + 2]];
+				Assert.True((b.x - a.x) * (c.y - a.y) - (b.y - a.y) * (c.x - a.x) < 0f);
+			}
 			Assert.True(piece.GetComponent<PolygonCollider2D>().enabled);
 			Assert.Equal(piece.keyPoints.Select(p => (Vector2)p), piece.GetComponent<PolygonCollider2D>().points);
-			Assert.Equal(14, terrain._pathMeshLeft[index].GetComponent<MeshFilter>().mesh.vertices.Length);
+			Assert.Equal(32, terrain._pathMeshLeft[index].GetComponent<MeshFilter>().mesh.vertices.Length);
 			if (i > 1)
 				Assert.Equal(piece.keyPoints[3].x, terrain._polyMeshLeft[(index + 1) % 4].keyPoints[0].x);
 		}
@@ -284,7 +299,10 @@ public class WorldTests : EngineTest
 		Assert.NotSame(first, talk.speechBubble.Single(g => g.activeSelf));
 		Frames(60);
 		Assert.True(block.GetComponent<Renderer>().material.color.a < 1f);
-		Frames(120);
+		// The fade, started once 2.8 s after the hit, is over in about 1 s.
+		Frames(60);
+		Assert.True(block.GetComponent<Renderer>().material.color.a < 0.05f);
+		Frames(60);
 		Assert.False(block);
 	}
 
