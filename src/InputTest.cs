@@ -36,9 +36,8 @@ public class InputTest : MonoBehaviour {
 
 		if( GUILayout.Button("Snap"))
 		{
-			// The file name uses a 12-hour clock with no AM or PM, so a morning shot and an
-			// evening shot can share a name and overwrite each other.
-			Application.CaptureScreenshot("DJ-"+ DateTime.Now.ToString("yy-MM-dd-hh-mm-ss") +".png");
+			// The file name uses a 24-hour clock, so shots taken in different seconds never share a name.
+			Application.CaptureScreenshot("DJ-"+ DateTime.Now.ToString("yy-MM-dd-HH-mm-ss") +".png");
 		}
 
 		// Tapping this button shows the saved test number, or the prompt again if nothing has been

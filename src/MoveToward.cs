@@ -19,7 +19,7 @@ public class MoveToward : MonoBehaviour {
 	/// </summary>
 	IEnumerator CheckDistance()
 	{
-		while(Vector3.Distance(transform.position, target.position) < 50f)
+		while(target != null && Vector3.Distance(transform.position, target.position) < 50f)
 		{
 			yield return new WaitForSeconds(3f);
 		}

@@ -17,10 +17,10 @@ public class SharkCageShimmy : MonoBehaviour {
 		float nextX = transform.position.x + direction * Time.deltaTime;
 		transform.position = new Vector3(nextX, transform.position.y, transform.position.z);
 		// Keeps the cage within min to the left and max to the right of divey's current x,
-		// reversing on overshoot.
+		// turning back toward divey on overshoot.
 		if(nextX < divey.transform.position.x - min || nextX > divey.transform.position.x + max)
 		{
-			direction = -direction;
+			direction = Mathf.Sign(divey.transform.position.x - nextX) * Mathf.Abs(direction);
 		}
 	}
 }

@@ -400,6 +400,15 @@ namespace QualaVik
                 // storedX is the x of the last keypoint, where the next piece starts.
                 tracker.nextX = storedX;
 
+                // Decorations beside the piece being reused, until now the highest, are destroyed
+                // with its old shape.
+                float liveTop = y + ((side == Side.RIGHT ? countRight : countLeft) - 1) * wall.wallHeight;
+                while (deco.spawned.Count > 0 && deco.spawned[0].position.y > liveTop)
+                {
+                    Destroy(deco.spawned[0].gameObject);
+                    deco.spawned.RemoveAt(0);
+                }
+
                 // Spawn Deco
                 while (deco.nextSpawnHeight > tracker.nextY)
                 {
@@ -417,6 +426,7 @@ namespace QualaVik
                     if (spawnPosition.y < -1)
                     {
                         Transform newDeco = Instantiate(decoPiece.spawnThis, spawnPosition, Quaternion.identity) as Transform;
+                        deco.spawned.Add(newDeco);
                         
                         Vector3 newScale = newDeco.localScale;
                         // Flips x on the right so decorations face into the trench.
@@ -481,6 +491,8 @@ namespace QualaVik
     
                 [HideInInspector]
                 public float nextSpawnHeight;
+                [HideInInspector]
+                public List<Transform> spawned = new List<Transform>();
 
                 [Range(-30, 30)]
                 public float maxPositionOnXAxis;

@@ -19,13 +19,15 @@ namespace QualaVik
 				// Uses the block's scale.y as its height, so each block is stacked directly below
 				// the previous one.
 				GameObject next = genTree.GetOne();
-				WorldBlock nextWorld = (WorldBlock) next.GetComponent<WorldBlock>();
 
-				// This null check comes after GetComponent has already been called on next.
+				// A node ID missing from the tree gives null, which is skipped.
 				if(next != null)
+				{
+					WorldBlock nextWorld = (WorldBlock) next.GetComponent<WorldBlock>();
 					Instantiate(next, nextPos, Quaternion.identity);
 
-				nextPos += Vector3.down * nextWorld.scale.y;
+					nextPos += Vector3.down * nextWorld.scale.y;
+				}
 			}
 		}
 	}

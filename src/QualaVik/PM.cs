@@ -2,6 +2,7 @@
 
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 #endregion
@@ -161,8 +162,9 @@ public class PM {
 		// Use CleanNull to cleanly remove garbages.
 		//==================================================
 		public void CleanNull () {
-			// Unity's overloaded == treats destroyed objects as null. Only all is filtered.
+			// Unity's overloaded == treats destroyed objects as null. Both lists are filtered.
 			all.RemoveAll(obj => { return obj == null; });
+			available = new Queue<GameObject>(available.Where(obj => { return obj != null; }));
 		}
 
 		//==================================================
@@ -318,12 +320,15 @@ public class PM {
 			return null;
 
 		GameObject obj = library[key].Make(position, rotation);
+		// A reused object the pool reclaimed itself (KillAll, KillAllKillable) is still tracked
+		// under its old name, which goes now.
+		tracker.Remove(obj.name);
 		// tracker is keyed by this name, so renaming a pooled object stops Destroy from finding
 		// its pool.
 		obj.name = key + "(Clone:" + (++_id) + ")";
-		// Dictionary.Add throws on a name still tracked. Names must stay unique among live objects
-		// after the counter wraps.
-		tracker.Add(obj.name, library[key]);
+		// A name left by an object destroyed while idle is taken over. Names must stay unique
+		// among live objects after the counter wraps.
+		tracker[obj.name] = library[key];
 		if (_id > 10000) _id = 0;
 
 		return obj;

@@ -14,17 +14,26 @@ namespace QualaVik
 		public AudioClip glassTap;
 
 		/// <summary>
-		/// These sizes are read from Screen once, when the object is created, so a later change in
+		/// These sizes are read from Screen once, when the component wakes, so a later change in
 		/// resolution or orientation is not picked up.
 		/// </summary>
-		private float w = Screen.width/1.6f;
-		private int h = Screen.height/8;
+		private float w;
+		private int h;
 		
-		private int w2 = Screen.height/9; 
-		private int h2 = Screen.height/9;
+		private int w2; 
+		private int h2;
 		
-		private float sw = Screen.width;
-		private float sh = Screen.height;
+		private float sw;
+		private float sh;
+
+		void Awake(){
+			w = Screen.width/1.6f;
+			h = Screen.height/8;
+			w2 = Screen.height/9;
+			h2 = Screen.height/9;
+			sw = Screen.width;
+			sh = Screen.height;
+		}
 
 		void OnGUI(){
 			GUI.skin = skin;

@@ -56,6 +56,7 @@ public class WorldTests : EngineTest
 		// A curve step of 1 - 0.8, whose float sum falls just short of 1.
 		cycle.terrain.wallLeft.curveDetail = 0.8f;
 		WorldBlock first = cycle.generation.topBlock;
+		Transform firstCoral = cycle.terrain.decoLeft.spawned[0];
 		Scenes.diver.transform.position = new Vector3(0f, -100f, 0f);
 		// One block goes and one comes each frame, so the cycle catches up within a few frames.
 		Frames(20);
@@ -95,6 +96,9 @@ public class WorldTests : EngineTest
 				Assert.Equal(piece.keyPoints[3].x, terrain._polyMeshLeft[(index + 1) % 4].keyPoints[0].x);
 		}
 		Assert.NotNull(GameObject.Find("Coral(Clone)"));
+		// Decorations go with the old shape of a reused piece.
+		Assert.False(firstCoral);
+		Assert.All(terrain.decoLeft.spawned, coral => Assert.True(coral && coral.position.y <= terrain.trackerLeft.nextY + 80f));
 	}
 
 	[Fact]
@@ -129,6 +133,13 @@ public class WorldTests : EngineTest
 		Assert.Same(a, tree.GetOne());
 		Assert.Same(b, tree.GetOne());
 		Assert.Same(a, tree.GetOne());
+		// A leaf to a node that is not saved: the rest of the ten come back null and are skipped.
+		GenTree broken = new GameObject("broken").AddComponent<GenTree>();
+		broken.save = new[] { Node(1, a, 3) };
+		Generator halted = new GameObject("short").AddComponent<Generator>();
+		halted.genTree = broken;
+		Frames(1);
+		Assert.True(halted.nextPos == new Vector3(0f, -2f, 0f));
 	}
 
 	[Fact]
@@ -368,6 +379,10 @@ public class WorldTests : EngineTest
 		Frames(1);
 		Assert.True(obj);
 		Assert.Equal(2, pool.availableCount);
+		// The name the pool's own KillAll left tracked is not handed out again when the counter wraps.
+		for (int i = 0; i < 10002; i++)
+			PM.instance.Destroy(PM.instance.Instantiate("PM_Twice"));
+		Assert.Equal(2, pool.size);
 	}
 
 	[Fact]
@@ -388,6 +403,14 @@ public class WorldTests : EngineTest
 		pool.KillAll();
 		Assert.Equal(2, pool.Shrink());
 		Assert.Equal(2, pool.Shrink());
+		// An idle member destroyed elsewhere leaves both lists on CleanNull.
+		GameObject idle = null;
+		pool.RunForAll(obj => idle = obj);
+		UnityEngine.Object.Destroy(idle);
+		Frames(1);
+		pool.CleanNull();
+		Assert.Equal(1, pool.availableCount);
+		Assert.Equal(0, pool.activeCount);
 	}
 
 	[Fact]
