@@ -36,7 +36,8 @@ public class InputTest : MonoBehaviour {
 
 		if( GUILayout.Button("Snap"))
 		{
-			// The file name uses a 24-hour clock, so shots taken in different seconds never share a name.
+			// The file name uses a 24-hour clock, so shots taken in different seconds never share a
+			// name.
 			Application.CaptureScreenshot("DJ-"+ DateTime.Now.ToString("yy-MM-dd-HH-mm-ss") +".png");
 		}
 
