@@ -101,7 +101,7 @@ public static class Triangulate {
 			if ((p == u) || (p == v) || (p == w)) continue;
 			
 			Vector3 P = points[V[p]];
-			if (InsideTriangle((Vector2)A, (Vector2)B, (Vector2)C, (Vector2)P)) {
+			if (InsideTriangle(A, B, C, P)) {
 				return false;
 			}
 		}

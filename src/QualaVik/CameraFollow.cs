@@ -14,9 +14,9 @@ namespace QualaVik
 		}
 		
 		void LateUpdate () {
-			// The bool cast is Unity's check that the target exists, so a destroyed target stops
+			// Unity's bool test on an object checks that it exists, so a destroyed target stops
 			// the camera from following.
-			if ((bool)this.target == false)
+			if (!this.target)
 				return;
 
 			transform.position = target.position + cameraOffset ;

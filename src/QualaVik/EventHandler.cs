@@ -289,15 +289,15 @@ namespace QualaVik
                             SFX.instance.Stop();
                             _dc.settings.LRMovementFactor = Settings._ON;
                             _dc.settings.UDMovementFactor = Settings._ON;
-                        }), stunDuration * ((float)(_jellyCount + _stingRayCount)));
+                        }), stunDuration * (_jellyCount + _stingRayCount));
                     // The next stun is scheduled after the current stun ends, not from when it
                     // started. With stunEveryXSec 1 and two shocking stickies at stunDuration 0.1,
                     // the stun lasts 0.2 s and the next one comes 1.2 s later.
-                    _upcomingStun = stunEveryXSec + stunDuration * ((float)(_jellyCount + _stingRayCount));
+                    _upcomingStun = stunEveryXSec + stunDuration * (_jellyCount + _stingRayCount);
                 }
                 // Crabs and rays drain extra air continuously. With 2 attached and
                 // additionalAirBurn 0.1, that is 0.2 air per second on top of the normal burn.
-                eventHandler.diveyController.settings.air -= ((float)(_crabCount + _stingRayCount)) * additionalAirBurn * Time.deltaTime;
+                eventHandler.diveyController.settings.air -= (_crabCount + _stingRayCount) * additionalAirBurn * Time.deltaTime;
 
                 // The index is advanced only when nothing was removed, because Remove shifts later
                 // entries down into slot i.
@@ -734,7 +734,7 @@ namespace QualaVik
                             _savedLRMoveSpeed = eventHandler.diveyController.settings.LRMoveSpeed;
                             eventHandler.diveyController.settings.LRMoveSpeed *= (dolphinPower.LRMoveIncrease);
                             //set diver invisible
-                            (eventHandler.diveyController.GetComponent<SpriteRenderer>() as SpriteRenderer).enabled = false;
+                            eventHandler.diveyController.GetComponent<SpriteRenderer>().enabled = false;
                             break;
                         case Power.ICHTY:
                             _targetTime = (ichtyPower.duration);
@@ -744,7 +744,7 @@ namespace QualaVik
                             eventHandler.diveyController.settings.moveDirection = (Vector2.up * -1) * ichtyPower.diveSpeed;
                             _savedLRMoveSpeed = eventHandler.diveyController.settings.LRMoveSpeed;
                             //set diver invisible
-                            (eventHandler.diveyController.GetComponent<SpriteRenderer>() as SpriteRenderer).enabled = false;
+                            eventHandler.diveyController.GetComponent<SpriteRenderer>().enabled = false;
                             eventHandler.diveyController.settings.LRMoveSpeed *= (ichtyPower.LRMoveIncrease);
                             break;
                     }
@@ -784,7 +784,7 @@ namespace QualaVik
                             eventHandler.diveyController.settings.moveDirection = Vector2.up * -1 * dolphinPower.inheritSpeed * dolphinPower.diveSpeed;
                             eventHandler.diveyController.settings.LRMoveSpeed = _savedLRMoveSpeed;
                             //set diver visible
-                            (eventHandler.diveyController.GetComponent<SpriteRenderer>() as SpriteRenderer).enabled = true;
+                            eventHandler.diveyController.GetComponent<SpriteRenderer>().enabled = true;
                             break;
                         case Power.ICHTY:
                             ichtyPower.dolphin.gameObject.SetActive(false);
@@ -793,7 +793,7 @@ namespace QualaVik
                             eventHandler.diveyController.settings.moveDirection = Vector2.up * -1 * ichtyPower.inheritSpeed * ichtyPower.diveSpeed;
                             eventHandler.diveyController.settings.LRMoveSpeed = _savedLRMoveSpeed;
                             //set diver visible
-                            (eventHandler.diveyController.GetComponent<SpriteRenderer>() as SpriteRenderer).enabled = true;
+                            eventHandler.diveyController.GetComponent<SpriteRenderer>().enabled = true;
                             break;
                     }
                     _currentPower = Power.NONE;

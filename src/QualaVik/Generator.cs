@@ -23,7 +23,7 @@ namespace QualaVik
 				// A node ID missing from the tree gives null, which is skipped.
 				if(next != null)
 				{
-					WorldBlock nextWorld = (WorldBlock) next.GetComponent<WorldBlock>();
+					WorldBlock nextWorld = next.GetComponent<WorldBlock>();
 					Instantiate(next, nextPos, Quaternion.identity);
 
 					nextPos += Vector3.down * nextWorld.scale.y;
