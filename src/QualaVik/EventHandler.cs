@@ -547,7 +547,7 @@ namespace QualaVik
                     // Each shell starts at the diver and moves outward along an evenly spaced
                     // angle: with count 4, the angles are 0, 90, 180 and 270 degrees (i / count of
                     // a full turn). The direction is normalized; Process applies expelSpeed.
-                    r.Add(new Removing(Instantiate(shell, from.position, Quaternion.identity) as Transform, expelTime, new Vector3(Mathf.Cos(6.2831855f * i / count), Mathf.Sin(6.2831855f * i / count)).normalized, 0));
+                    r.Add(new Removing(Instantiate(shell, from.position, Quaternion.identity) as Transform, expelTime, new Vector3(Mathf.Cos(2f * Mathf.PI * i / count), Mathf.Sin(2f * Mathf.PI * i / count)).normalized, 0));
                     r[i].transform.gameObject.layer = LayerMask.NameToLayer(layerDuringExpel);
                 }
                 _remove.Add(r);
@@ -828,8 +828,8 @@ namespace QualaVik
                 diveyAnimator = GetComponent<DiveyAnimator>();
             }
 
-            // -1 keeps the screen from sleeping during play.
-            Screen.sleepTimeout = -1;
+            // Keeps the screen from sleeping during play.
+            Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
             GameDataManager.instance.ShellInBankPreGame = GameDataManager.instance.ShellInBank;
             // Each new game starts with a continue fee of 50 and a record of how many banked

@@ -152,6 +152,7 @@ namespace UnityEngine
 	public static class Mathf
 	{
 		public static readonly float Epsilon = float.Epsilon;
+		public const float PI = (float)Math.PI;
 
 		public static float Abs(float f) { return Math.Abs(f); }
 		public static float Sin(float f) { return (float)Math.Sin(f); }
