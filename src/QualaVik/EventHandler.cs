@@ -868,7 +868,7 @@ namespace QualaVik
             _collisionProcess["Jellyfish"] = new CollisionProcess(_dcJellyfishProcess);
             _collisionProcess["Jurassic Jellyfish"] = new CollisionProcess(_dcGlowJellyfishProcess);
             _collisionProcess["Sting Ray"] = new CollisionProcess(_dcShockrayProcess);
-            _collisionProcess["Jurassic Ray"] = new CollisionProcess(_dcGlowShockprayProcess);
+            _collisionProcess["Jurassic Ray"] = new CollisionProcess(_dcGlowShockrayProcess);
             _collisionProcess["Turtle"] = new CollisionProcess(_dcTurtleProcess);
             _collisionProcess["Jurassic Turtle"] = new CollisionProcess(_dcJurassicTurtleProcess);
             _collisionProcess["Squid"] = new CollisionProcess(_dcSquidProcess);
@@ -1313,7 +1313,7 @@ namespace QualaVik
             ), settings.stingray.stunTime);
 
         }
-        private void _dcGlowShockprayProcess(ref DiveyController dc, Collider2D other)
+        private void _dcGlowShockrayProcess(ref DiveyController dc, Collider2D other)
         {
             stickies.RemoveAll();
             powerup.Reset();
